@@ -34,7 +34,7 @@ namespace Tg2014_2
 			return buffer.GetByte(offsetAt - 1);
 		}
 
-		public BufferReader(Buffer buffer, bool littleEndian) 
+		public BufferReader(Buffer buffer, bool littleEndian = true) 
 		{
 			this.buffer = buffer;
 			this.littleEndian = littleEndian;

@@ -70,6 +70,7 @@ namespace Tg2014_2
 		[Range(0, 1)]
 		public float aConstant {
 			get { return _aConstant; }
+			set { _aConstant = value; }
 		}
 
 		[Range(0, 0.01f)]

@@ -207,6 +207,7 @@ namespace Lorsara.CalreTec {
 		public Entity Focus
 		{
 			get { return _Focus; }
+			set { _Focus = value; }
 		}
 		[DesignerName("Focus entity")]
 		[Group("Lens artifact simulation")]

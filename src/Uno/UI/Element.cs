@@ -257,7 +257,7 @@ namespace Uno.UI
 		}
 		
 		[Hide]
-		protected Float2 DesiredSizeWithMargin
+		protected internal Float2 DesiredSizeWithMargin
 		{
 			[Hide]
 			get
@@ -1077,14 +1077,14 @@ namespace Uno.UI
 			BubbleEvent(args);
 		}
 
-		TextInputHandler TextInput;
-		KeyUpHandler KeyUp;
-		KeyDownHandler KeyDown;
-		PointerMoveHandler PointerMove;
-		PointerUpHandler PointerUp;
-		PointerDownHandler PointerDown;
-		SceneEventHandler LostFocus;
-		SceneEventHandler GotFocus;
+		public event TextInputHandler TextInput;
+		public event KeyUpHandler KeyUp;
+		public event KeyDownHandler KeyDown;
+		public event PointerMoveHandler PointerMove;
+		public event PointerUpHandler PointerUp;
+		public event PointerDownHandler PointerDown;
+		public event SceneEventHandler LostFocus;
+		public event SceneEventHandler GotFocus;
 
 		protected virtual void OnGotFocus(GotFocusArgs args)
 		{
@@ -1107,7 +1107,7 @@ namespace Uno.UI
 			Input.FocusedObject = this;
 		}
 
-		protected virtual void OnBackgroundChanged() { }
+		protected internal virtual void OnBackgroundChanged() { }
 
 		protected Brush GetReadyBrush()
 		{

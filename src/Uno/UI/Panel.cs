@@ -145,20 +145,20 @@ namespace Uno.UI
 			for ( int i = 0; i < Children.Count; ++i ) Children[i].Update();
 		}
 
-		protected override void OnBackgroundChanged()
+		protected internal override void OnBackgroundChanged()
 		{
 			for ( int i = 0; i < Children.Count; ++i ) Children[i].OnBackgroundChanged();
 		}
 
 		/** Allow this panel itself to be hit tested by mouse events. */
 		[DesignerName("Is hitable"), Group("Behavior")]
-		public bool IsHitable { [DesignerName("Is hitable"), Group("Behavior")] get { return _IsHitable; } }
+		public bool IsHitable { [DesignerName("Is hitable"), Group("Behavior")] get { return _IsHitable; } [DesignerName("Is hitable"), Group("Behavior")] set { _IsHitable = value; } }
 		[DesignerName("Is hitable"), Group("Behavior")]
 		private bool _IsHitable;
 
 		/** Allow child scenes to be hit tested by mouse events. They receive the global mouse coordinates as well as mouse coordinates relative to this scene. */
 		[DesignerName("Is children hitable"), Group("Behavior")]
-		public bool IsChildrenHitable { [DesignerName("Is children hitable"), Group("Behavior")] get { return _childrenHitable; } }
+		public bool IsChildrenHitable { [DesignerName("Is children hitable"), Group("Behavior")] get { return _childrenHitable; } [DesignerName("Is children hitable"), Group("Behavior")] set { _childrenHitable = value; } }
 	}
 
 	public class StackPanel : Panel
