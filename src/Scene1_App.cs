@@ -55,6 +55,7 @@ public class Scene1_App : Application
 		simulation.blobScale = 1;
 
 		root = new CalreTec();
+		root.AOColor = new Float3(0.3f);
 		root.Focus = pointLight;
 		root.DOFEnabled = true;
 		root.GEnabled = true;

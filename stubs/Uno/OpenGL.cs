@@ -25,6 +25,11 @@ namespace Uno.Runtime.Implementation.ShaderBackends.OpenGL
 
 		public int Draws;
 
+		/// <summary>
+		/// Per name: the last value a draw call gave it.
+		/// </summary>
+		public object[] Values { get; private set; }
+
 		public static GLProgram Create(string vertexSource, string fragmentSource, int constCount, int attribCount, string[] names)
 		{
 			var declared = new Dictionary<string, string>();
@@ -50,6 +55,7 @@ namespace Uno.Runtime.Implementation.ShaderBackends.OpenGL
 			var program = new GLProgram();
 			program.Names = names;
 			program.Types = new string[names.Length];
+			program.Values = new object[names.Length];
 			for (int i = 0; i < names.Length; i++)
 			{
 				string type;
@@ -61,12 +67,13 @@ namespace Uno.Runtime.Implementation.ShaderBackends.OpenGL
 			return program;
 		}
 
-		internal void Check(int index, string expected)
+		internal void Check(int index, string expected, object value)
 		{
 			if (index < 0 || index >= Names.Length)
 				throw new Exception("GL program " + Slot + ": index " + index + " is outside its " + Names.Length + " names (expected " + expected + ")");
 			if (Types[index] != expected)
 				throw new Exception("GL program " + Slot + ": '" + Names[index] + "' is " + (Types[index] ?? "not declared") + ", not " + expected);
+			Values[index] = value;
 		}
 	}
 
@@ -99,27 +106,27 @@ namespace Uno.Runtime.Implementation.ShaderBackends.OpenGL
 
 		public void Const(int index, bool value)
 		{
-			Program.Check(index, "const bool");
+			Program.Check(index, "const bool", value);
 		}
 
 		public void Attrib(int index, VertexAttributeType type, VertexBuffer buffer, int stride, int offset)
 		{
-			Program.Check(index, type == VertexAttributeType.Float ? "attribute float" : "attribute vec" + (int)(type + 1));
+			Program.Check(index, type == VertexAttributeType.Float ? "attribute float" : "attribute vec" + (int)(type + 1), buffer);
 		}
 
-		public void Uniform(int index, float value) { Program.Check(index, "uniform float"); }
-		public void Uniform(int index, Float2 value) { Program.Check(index, "uniform vec2"); }
-		public void Uniform(int index, Float3 value) { Program.Check(index, "uniform vec3"); }
-		public void Uniform(int index, Float4 value) { Program.Check(index, "uniform vec4"); }
-		public void Uniform(int index, Float3x3 value) { Program.Check(index, "uniform mat3"); }
-		public void Uniform(int index, Float4x4 value) { Program.Check(index, "uniform mat4"); }
+		public void Uniform(int index, float value) { Program.Check(index, "uniform float", value); }
+		public void Uniform(int index, Float2 value) { Program.Check(index, "uniform vec2", value); }
+		public void Uniform(int index, Float3 value) { Program.Check(index, "uniform vec3", value); }
+		public void Uniform(int index, Float4 value) { Program.Check(index, "uniform vec4", value); }
+		public void Uniform(int index, Float3x3 value) { Program.Check(index, "uniform mat3", value); }
+		public void Uniform(int index, Float4x4 value) { Program.Check(index, "uniform mat4", value); }
 
 		// A null texture is allowed: callers pass an unloaded texture and switch its use off
 		// through a constant.
-		public void Sampler(int index, Texture2D texture) { Program.Check(index, "uniform sampler2D"); }
-		public void Sampler(int index, Texture2D texture, SamplerState state) { Program.Check(index, "uniform sampler2D"); }
-		public void Sampler(int index, TextureCube texture) { Program.Check(index, "uniform samplerCube"); }
-		public void Sampler(int index, TextureCube texture, SamplerState state) { Program.Check(index, "uniform samplerCube"); }
+		public void Sampler(int index, Texture2D texture) { Program.Check(index, "uniform sampler2D", texture); }
+		public void Sampler(int index, Texture2D texture, SamplerState state) { Program.Check(index, "uniform sampler2D", texture); }
+		public void Sampler(int index, TextureCube texture) { Program.Check(index, "uniform samplerCube", texture); }
+		public void Sampler(int index, TextureCube texture, SamplerState state) { Program.Check(index, "uniform samplerCube", texture); }
 
 		public void Draw(int count, IndexType type, IndexBuffer indices)
 		{

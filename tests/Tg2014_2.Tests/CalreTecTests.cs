@@ -81,6 +81,7 @@ namespace Tg2014_2.Tests
 		[Fact]
 		public void AmbientOcclusionAndItsBlurFollowTheirFlags()
 		{
+			Boot.Run();
 			var root = new CalreTec();
 			var on = Frame(root);
 			Assert.Equal(1, on[36]);
@@ -90,6 +91,25 @@ namespace Tg2014_2.Tests
 			root.BBEnabled = false;
 			var off = Frame(root);
 			Assert.Equal(0, off[36] + off[37]);
+		}
+
+		[Fact]
+		public void BlitterFocusesAtTheFocusEntitysDistancePlusTheOffsetElseAtTheOffset()
+		{
+			Boot.Run();
+			var root = new CalreTec();
+			var blitter = (GLProgram)BundleRegistry.Get(39);
+			root.DOFFocusOffset = -5;
+			root.Focus = new Entity();
+			root.Focus.Components.Add(new Transform());
+			root.Focus.Transform.Position = new Float3(0, 0, -10);
+
+			Frame(root);
+			Assert.Equal(15f, (float)blitter.Values[3], 4);
+
+			root.Focus = null;
+			Frame(root);
+			Assert.Equal(-5f, (float)blitter.Values[3]);
 		}
 
 		[Fact]
