@@ -7,11 +7,11 @@ namespace Experimental.Audio
 {
 	public class Sound
 	{
-		public Buffer Data { get; private set; }
+		readonly Buffer _data;
 
 		public Sound(Buffer data)
 		{
-			Data = data;
+			_data = data;
 		}
 
 		public Channel PlayLoop()

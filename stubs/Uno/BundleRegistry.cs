@@ -1,5 +1,5 @@
 // Stand-in for the runtime's bundle registry: assets are read from the Assets folder beside the
-// program and kept under integer slots; fonts and the music file are kept as name and bytes, a
+// program and kept under integer slots; font faces and the music file are kept as name and bytes, a
 // texture as its size from the PNG header. Also the runtime's array-to-buffer converters.
 using System;
 using System.Buffers.Binary;
@@ -9,18 +9,6 @@ using Uno.Runtime.Implementation.ShaderBackends.OpenGL;
 
 namespace Uno.Runtime.Implementation.Internal
 {
-	public class FontFace
-	{
-		public string Name;
-		public Buffer Buffer;
-
-		public FontFace(string name, Buffer buffer)
-		{
-			Name = name;
-			Buffer = buffer;
-		}
-	}
-
 	public class BundleFile
 	{
 		public string Name;
@@ -49,7 +37,7 @@ namespace Uno.Runtime.Implementation.Internal
 
 		public static void EnqueueFontFace(int slot, string name)
 		{
-			Register(slot, new FontFace(name, new Buffer(ReadFile(name))));
+			Register(slot, new BundleFile(name, new Buffer(ReadFile(name))));
 		}
 
 		public static void EnqueueBuffer(int slot, string name)

@@ -255,15 +255,11 @@ namespace Uno
 		public static int Max(int a, int b) { return System.Math.Max(a, b); }
 		public static Float2 Min(Float2 a, Float2 b) { return new Float2(Min(a.X, b.X), Min(a.Y, b.Y)); }
 		public static Float2 Max(Float2 a, Float2 b) { return new Float2(Max(a.X, b.X), Max(a.Y, b.Y)); }
-		public static float Abs(float a) { return System.Math.Abs(a); }
 		public static float Sqrt(float a) { return MathF.Sqrt(a); }
 		public static float Saturate(float a) { return Clamp(a, 0, 1); }
 		public static float Clamp(float a, float min, float max) { return Min(max, Max(min, a)); }
 		public static double Round(double a) { return System.Math.Round(a); }
 		public static float Floor(float a) { return MathF.Floor(a); }
-		public static float Pow(float a, float b) { return MathF.Pow(a, b); }
-		public static float Sin(float a) { return MathF.Sin(a); }
-		public static float Cos(float a) { return MathF.Cos(a); }
 		public static float Tan(float a) { return MathF.Tan(a); }
 		public static float DegreesToRadians(float degrees) { return degrees * PI / 180f; }
 	}
@@ -423,13 +419,6 @@ namespace Uno
 		{
 			Check(offset, length);
 			return new Buffer(_data, _offset + offset, length);
-		}
-
-		public byte[] GetBytes()
-		{
-			var bytes = new byte[SizeInBytes];
-			Array.Copy(_data, _offset, bytes, 0, SizeInBytes);
-			return bytes;
 		}
 
 		public byte GetByte(int offset)

@@ -16,8 +16,7 @@ namespace Uno.Graphics
 	public enum BufferUsage
 	{
 		Immutable,
-		Dynamic,
-		Static
+		Dynamic
 	}
 
 	public enum BlendOperand
@@ -25,13 +24,8 @@ namespace Uno.Graphics
 		Zero,
 		One,
 		SrcColor,
-		OneMinusSrcColor,
 		SrcAlpha,
-		OneMinusSrcAlpha,
-		DstAlpha,
-		OneMinusDstAlpha,
-		DstColor,
-		OneMinusDstColor,
+		OneMinusSrcColor,
 		DestinationColor
 	}
 
@@ -52,16 +46,13 @@ namespace Uno.Graphics
 
 	public enum IndexType
 	{
-		UShort,
-		UInt,
-		Byte
+		UShort
 	}
 
 	public class SamplerState
 	{
 		public static readonly SamplerState LinearClamp = new SamplerState();
 		public static readonly SamplerState NearestClamp = new SamplerState();
-		public static readonly SamplerState LinearWrap = new SamplerState();
 	}
 
 	public class Texture2D

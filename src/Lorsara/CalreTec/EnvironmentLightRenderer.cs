@@ -42,18 +42,7 @@ namespace Lorsara.CalreTec
 			var camera = Context.Camera.Frustum;
 
 			// Back faces only, so the volume still draws when the camera is inside it.
-			_draw.CullFace = PolygonFace.Front;
-			_draw.BlendEnabled = true;
-			_draw.BlendSrcRgb = BlendOperand.One;
-			_draw.BlendSrcAlpha = BlendOperand.One;
-			_draw.BlendDstRgb = BlendOperand.One;
-			_draw.BlendDstAlpha = BlendOperand.One;
-			_draw.DepthTestEnabled = false;
-			_draw.WriteDepth = false;
-			_draw.LineWidth = 1;
-
-			_draw.Use();
-			_draw.Attrib(0, VertexAttributeType.Float3, _cube.Vertices, 12, 0);
+			_cube.Use(_draw, PolygonFace.Front);
 			_draw.Uniform(1, radius);
 			_draw.Uniform(2, Matrix.Translation(light.Entity.Transform.AbsolutePosition));
 			_draw.Uniform(3, camera.ViewProjection);
@@ -64,7 +53,7 @@ namespace Lorsara.CalreTec
 			_draw.Sampler(8, _gBuffer.DiffuseShininess.Texture, SamplerState.NearestClamp);
 			_draw.Sampler(9, light.EnvironmentMap, SamplerState.LinearClamp);
 			_draw.Sampler(10, _gBuffer.NormalDepth.Texture, SamplerState.NearestClamp);
-			_draw.Draw(Cube.IndexCount, IndexType.UShort, _cube.Indices);
+			_cube.Draw(_draw);
 		}
 	}
 }

@@ -39,18 +39,7 @@ namespace Lorsara.CalreTec
 			var position = light.Entity.Transform.AbsolutePosition;
 
 			// Back faces only, so the volume still lights when the camera is inside it.
-			_pointDraw.CullFace = PolygonFace.Front;
-			_pointDraw.BlendEnabled = true;
-			_pointDraw.BlendSrcRgb = BlendOperand.One;
-			_pointDraw.BlendSrcAlpha = BlendOperand.One;
-			_pointDraw.BlendDstRgb = BlendOperand.One;
-			_pointDraw.BlendDstAlpha = BlendOperand.One;
-			_pointDraw.DepthTestEnabled = false;
-			_pointDraw.WriteDepth = false;
-			_pointDraw.LineWidth = 1;
-
-			_pointDraw.Use();
-			_pointDraw.Attrib(0, VertexAttributeType.Float3, _cube.Vertices, 12, 0);
+			_cube.Use(_pointDraw, PolygonFace.Front);
 			_pointDraw.Uniform(1, light.Range);
 			_pointDraw.Uniform(2, Matrix.Translation(position));
 			_pointDraw.Uniform(3, camera.ViewProjection);
@@ -62,7 +51,7 @@ namespace Lorsara.CalreTec
 			_pointDraw.Uniform(9, Vector.TransformCoordinate(position, camera.View));
 			_pointDraw.Sampler(10, _gBuffer.DiffuseShininess.Texture, SamplerState.NearestClamp);
 			_pointDraw.Sampler(11, _gBuffer.NormalDepth.Texture, SamplerState.NearestClamp);
-			_pointDraw.Draw(Cube.IndexCount, IndexType.UShort, _cube.Indices);
+			_cube.Draw(_pointDraw);
 		}
 
 		public void Visit(SpotLight light)
@@ -76,18 +65,7 @@ namespace Lorsara.CalreTec
 
 			// The light's inverse projection mirrors the cube, so its outside faces turn clockwise:
 			// culling back faces keeps the far side of the volume.
-			_spotDraw.CullFace = PolygonFace.Back;
-			_spotDraw.BlendEnabled = true;
-			_spotDraw.BlendSrcRgb = BlendOperand.One;
-			_spotDraw.BlendSrcAlpha = BlendOperand.One;
-			_spotDraw.BlendDstRgb = BlendOperand.One;
-			_spotDraw.BlendDstAlpha = BlendOperand.One;
-			_spotDraw.DepthTestEnabled = false;
-			_spotDraw.WriteDepth = false;
-			_spotDraw.LineWidth = 1;
-
-			_spotDraw.Use();
-			_spotDraw.Attrib(0, VertexAttributeType.Float3, _cube.Vertices, 12, 0);
+			_cube.Use(_spotDraw, PolygonFace.Back);
 			_spotDraw.Uniform(1, frustum.InverseProjection);
 			_spotDraw.Uniform(2, world);
 			_spotDraw.Uniform(3, camera.ViewProjection);
@@ -103,7 +81,7 @@ namespace Lorsara.CalreTec
 			_spotDraw.Uniform(13, Vector.Normalize(Vector.TransformNormal(direction, camera.View)));
 			_spotDraw.Sampler(14, _gBuffer.DiffuseShininess.Texture, SamplerState.NearestClamp);
 			_spotDraw.Sampler(15, _gBuffer.NormalDepth.Texture, SamplerState.NearestClamp);
-			_spotDraw.Draw(Cube.IndexCount, IndexType.UShort, _cube.Indices);
+			_cube.Draw(_spotDraw);
 		}
 	}
 }

@@ -71,18 +71,7 @@ namespace Lorsara.CalreTec
 			var bias = (frustum.ZFar - frustum.ZNear) / 1000;
 
 			// See LightRenderer: the mirrored volume keeps its far side by culling back faces.
-			_draw.CullFace = PolygonFace.Back;
-			_draw.BlendEnabled = true;
-			_draw.BlendSrcRgb = BlendOperand.One;
-			_draw.BlendSrcAlpha = BlendOperand.One;
-			_draw.BlendDstRgb = BlendOperand.One;
-			_draw.BlendDstAlpha = BlendOperand.One;
-			_draw.DepthTestEnabled = false;
-			_draw.WriteDepth = false;
-			_draw.LineWidth = 1;
-
-			_draw.Use();
-			_draw.Attrib(0, VertexAttributeType.Float3, _cube.Vertices, 12, 0);
+			_cube.Use(_draw, PolygonFace.Back);
 			_draw.Uniform(1, inverseProjection);
 			_draw.Uniform(2, world);
 			_draw.Uniform(3, camera.ViewProjection);
@@ -103,7 +92,7 @@ namespace Lorsara.CalreTec
 			_draw.Sampler(18, _gBuffer.DiffuseShininess.Texture, SamplerState.NearestClamp);
 			_draw.Sampler(19, _gBuffer.NormalDepth.Texture, SamplerState.NearestClamp);
 			_draw.Sampler(20, shadowMap.ColorBuffer, SamplerState.NearestClamp);
-			_draw.Draw(Cube.IndexCount, IndexType.UShort, _cube.Indices);
+			_cube.Draw(_draw);
 
 			FramebufferPool.Release(shadowMap);
 		}

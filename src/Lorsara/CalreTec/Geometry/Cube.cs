@@ -1,6 +1,7 @@
 using Uno;
 using Uno.Graphics;
 using Uno.Runtime.Implementation.Internal;
+using Uno.Runtime.Implementation.ShaderBackends.OpenGL;
 
 namespace Lorsara.CalreTec.Geometry
 {
@@ -11,19 +12,34 @@ namespace Lorsara.CalreTec.Geometry
 	/// </summary>
 	internal class Cube
 	{
-		public const int IndexCount = 36;
+		const int IndexCount = 36;
 
 		readonly VertexBuffer _vertices;
 		readonly IndexBuffer _indices;
 
-		public VertexBuffer Vertices
+		/// <summary>
+		/// Sets a light's draw up to add into the target (blend One, One) with no depth test or
+		/// write and the given faces culled, and binds the volume to attribute 0.
+		/// </summary>
+		public void Use(GLDrawCall draw, PolygonFace cullFace)
 		{
-			get { return _vertices; }
+			draw.CullFace = cullFace;
+			draw.BlendEnabled = true;
+			draw.BlendSrcRgb = BlendOperand.One;
+			draw.BlendSrcAlpha = BlendOperand.One;
+			draw.BlendDstRgb = BlendOperand.One;
+			draw.BlendDstAlpha = BlendOperand.One;
+			draw.DepthTestEnabled = false;
+			draw.WriteDepth = false;
+			draw.LineWidth = 1;
+
+			draw.Use();
+			draw.Attrib(0, VertexAttributeType.Float3, _vertices, 12, 0);
 		}
 
-		public IndexBuffer Indices
+		public void Draw(GLDrawCall draw)
 		{
-			get { return _indices; }
+			draw.Draw(IndexCount, IndexType.UShort, _indices);
 		}
 
 		public Cube()
