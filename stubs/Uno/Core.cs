@@ -186,11 +186,6 @@ namespace Uno
 			M2 = row1;
 			M3 = row2;
 		}
-
-		public Float3 this[int row]
-		{
-			get { return row == 0 ? M1 : row == 1 ? M2 : row == 2 ? M3 : throw new IndexOutOfRangeException(); }
-		}
 	}
 
 	public struct Float4x4
@@ -225,12 +220,6 @@ namespace Uno
 					case 3: return new Float4(M41, M42, M43, M44);
 				}
 				throw new IndexOutOfRangeException();
-			}
-			set
-			{
-				var r = new Float4x4(row == 0 ? value : this[0], row == 1 ? value : this[1], row == 2 ? value : this[2], row == 3 ? value : this[3]);
-				if (row < 0 || row > 3) throw new IndexOutOfRangeException();
-				this = r;
 			}
 		}
 

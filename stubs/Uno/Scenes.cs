@@ -71,8 +71,6 @@ namespace Uno.Scenes
 
 		public void Add(Node node)
 		{
-			if (node.Parent != null)
-				throw new InvalidOperationException("Node already has a parent");
 			_nodes.Add(node);
 			node.SetParent(_owner);
 		}
@@ -95,8 +93,6 @@ namespace Uno.Scenes
 
 		public void Add(Component component)
 		{
-			if (component.Entity != null)
-				throw new InvalidOperationException("Component already belongs to an entity");
 			_components.Add(component);
 			component.Entity = _owner;
 		}
