@@ -146,10 +146,9 @@ namespace Uno.Scenes
 		{
 			get
 			{
-				var parent = Entity == null ? null : Entity.Parent;
-				while (parent != null && !(parent is Entity && ((Entity)parent).Transform != null))
-					parent = parent.Parent;
-				return parent == null ? null : ((Entity)parent).Transform;
+				for (Node n = Entity == null ? null : Entity.Parent; n != null; n = n.Parent)
+					if (n is Entity) return ((Entity)n).FindTransform();
+				return null;
 			}
 		}
 
