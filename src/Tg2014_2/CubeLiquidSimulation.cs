@@ -139,10 +139,10 @@ namespace Tg2014_2
 			int curBatchId = 0;
 			int particleCount = 0;
 
-			// Delta uses FrameTime but the stored time is FixedTime; the first frame measures from
+			// Delta and the stored time both use FrameTime; the first frame measures from
 			// construction time.
 			float deltaTime = (float)Application.Current.FrameTime - lastUpdate;
-			lastUpdate = (float)Application.Current.FixedTime;
+			lastUpdate = (float)Application.Current.FrameTime;
 			particles.batches[curBatchId].Attrib0Buffer.Position = 0;
 			modifiers[(int)Math.Round(modifierIndex)].DoParticleModifying(this, deltaTime, speed);
 

@@ -99,13 +99,17 @@ namespace Tg2014_2
             }
             else if (Context.Pass is Uno.Scenes.DepthPass)
             {
-                // Colour writes are turned off so this pass fills only depth. They are never
-                // turned back on, so later DefaultPass draws with shadedDraw also write no colour.
+                // Colour writes are turned off so this pass fills only depth, and back on after
+                // the draw, so later DefaultPass draws with shadedDraw write colour.
                 shadedDraw.WriteRed = false;
                 shadedDraw.WriteGreen = false;
                 shadedDraw.WriteBlue = false;
                 shadedDraw.WriteAlpha = false;
                 drawShaded(world);
+                shadedDraw.WriteRed = true;
+                shadedDraw.WriteGreen = true;
+                shadedDraw.WriteBlue = true;
+                shadedDraw.WriteAlpha = true;
             }
             else if (Context.Pass is DefaultPass)
             {

@@ -194,13 +194,17 @@ namespace Tg2014_2
              else if (Context.Pass is Uno.Scenes.DepthPass)
              {
                  particleDraw.BlendEnabled = true;
-                 // Colour writes go off for the depth-only pass and are not restored, so later
-                 // passes reusing particleDraw inherit this.
+                 // Colour writes go off for the depth-only pass and are restored after the draw,
+                 // so later passes reusing particleDraw write colour.
                  particleDraw.WriteRed = false;
                  particleDraw.WriteGreen = false;
                  particleDraw.WriteBlue = false;
                  particleDraw.WriteAlpha = false;
                  drawBatch(batches[i], scale, dotScale, lightPos, ac, al, aexp, lc);
+                 particleDraw.WriteRed = true;
+                 particleDraw.WriteGreen = true;
+                 particleDraw.WriteBlue = true;
+                 particleDraw.WriteAlpha = true;
              }
              else if (Context.Pass is DefaultPass)
              {

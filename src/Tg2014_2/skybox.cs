@@ -86,9 +86,8 @@ namespace Tg2014_2
             }
             else if (Context.Pass is Uno.Scenes.DepthPass)
             {
-                // This only sets colour writes off on the draw call shared with the default pass.
-                // They are never turned back on in this method, so the default pass below inherits
-                // these settings after a depth pass has run.
+                // Colour writes go off on the draw call shared with the default pass, and back on
+                // after the draw, so the default pass below still writes colour.
                 _draw_5a9723f9.WriteRed = false;
                 _draw_5a9723f9.WriteGreen = false;
                 _draw_5a9723f9.WriteBlue = false;
@@ -108,6 +107,10 @@ namespace Tg2014_2
                 _draw_5a9723f9.Uniform(7, OnDraw_WorldInverseTranspose_5a972314_2_49_15);
                 _draw_5a9723f9.Sampler(8, tex);
                 _draw_5a9723f9.Draw(OnDraw_Mesh_5a972375_5_0_11.Batches[0].VertexCount, OnDraw_Mesh_5a972375_5_0_11.Batches[0].Indices.DataType, OnDraw_Mesh_5a972375_5_0_11.Batches[0].Indices.IndexBuffer);
+                _draw_5a9723f9.WriteRed = true;
+                _draw_5a9723f9.WriteGreen = true;
+                _draw_5a9723f9.WriteBlue = true;
+                _draw_5a9723f9.WriteAlpha = true;
             }
             else if (Context.Pass is DefaultPass)
             {

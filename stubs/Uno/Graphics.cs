@@ -26,6 +26,7 @@ namespace Uno.Graphics
 		SrcColor,
 		SrcAlpha,
 		OneMinusSrcColor,
+		OneMinusSrcAlpha,
 		DestinationColor
 	}
 

@@ -30,6 +30,11 @@ namespace Uno.Runtime.Implementation.ShaderBackends.OpenGL
 		/// </summary>
 		public object[] Values { get; private set; }
 
+		/// <summary>
+		/// A copy of the draw call's state (blending, colour writes, ...) at its last draw.
+		/// </summary>
+		public GLDrawCall LastDraw { get; internal set; }
+
 		public static GLProgram Create(string vertexSource, string fragmentSource, int constCount, int attribCount, string[] names)
 		{
 			var declared = new Dictionary<string, string>();
@@ -131,6 +136,7 @@ namespace Uno.Runtime.Implementation.ShaderBackends.OpenGL
 		public void Draw(int count, IndexType type, IndexBuffer indices)
 		{
 			Program.Draws++;
+			Program.LastDraw = (GLDrawCall)MemberwiseClone();
 		}
 	}
 }

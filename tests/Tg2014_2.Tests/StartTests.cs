@@ -83,6 +83,32 @@ namespace Tg2014_2.Tests
 		}
 
 		[Fact]
+		public void SceneDepthPassWritesNoColourAndTheDefaultPassAfterItDoes()
+		{
+			Boot.Run();
+			var simulation = new CubeLiquidSimulation { lightEnt = new Entity() };
+			simulation.lightEnt.Components.Add(new Transform());
+			var camera = new Entity();
+			camera.Components.Add(new Transform());
+			camera.Components.Add(new Frustum(60, 1, 1, 100));
+			Context.PushCamera(camera);
+
+			foreach (var (node, slot) in new (Node, int)[] { (new Scenery(), 59), (new skybox(), 68), (simulation, 65) })
+			{
+				var program = (GLProgram)BundleRegistry.Get(slot);
+				Context.PushPass(new Uno.Scenes.DepthPass());
+				node.Draw();
+				Context.PopPass();
+				Assert.False(program.LastDraw.WriteRed || program.LastDraw.WriteAlpha);
+
+				node.Draw();
+				Assert.IsType<DefaultPass>(Context.Pass);
+				Assert.True(program.LastDraw.WriteRed && program.LastDraw.WriteGreen && program.LastDraw.WriteBlue && program.LastDraw.WriteAlpha);
+			}
+			Context.PopCamera();
+		}
+
+		[Fact]
 		public void SimulationWithoutLightEntityDrawsNothing()
 		{
 			Boot.Run();

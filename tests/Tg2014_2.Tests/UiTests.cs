@@ -193,6 +193,22 @@ namespace Tg2014_2.Tests
 		}
 
 		[Fact]
+		public void ImageFitsItsAspectInsideTheSlotAndMeasuresZeroWithoutTexture()
+		{
+			var wide = new Image();
+			wide.SetValue(Image.TextureProperty, new Texture2D(new Int2(200, 100)));
+			wide.Measure(new Float2(100f, 100f), H | V);
+			wide.Arrange(new Float2(0), new Float2(100f, 100f));
+			Assert.Equal(new Float2(100f, 50f), wide.ActualSize);
+
+			var empty = new Image();
+			empty.Measure(new Float2(100f, 300f), V);
+			Assert.Equal(new Float2(100f, 0f), empty.DesiredSize);
+			empty.Measure(new Float2(100f, 300f), H);
+			Assert.Equal(new Float2(0f, 300f), empty.DesiredSize);
+		}
+
+		[Fact]
 		public void PanelHitTestsTopmostChildFirstAndItselfOnlyWhenHitable()
 		{
 			var panel = new Panel();
@@ -322,6 +338,10 @@ namespace Tg2014_2.Tests
 			Assert.Equal(rects + 3, RoundedRectangle.Draws);
 			// One copy of the first layer for the second child, and the final blit under the last.
 			Assert.Equal(blits + 2, blit.Draws);
+			// Layers are laid over by their alpha.
+			Assert.Equal(BlendOperand.SrcAlpha, blit.LastDraw.BlendSrcRgb);
+			Assert.Equal(BlendOperand.OneMinusSrcAlpha, blit.LastDraw.BlendDstRgb);
+			Assert.Equal(BlendOperand.OneMinusSrcAlpha, blit.LastDraw.BlendDstAlpha);
 			Assert.Equal(locked, FramebufferPool.LockedCount);
 		}
 	}

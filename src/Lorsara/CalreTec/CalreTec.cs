@@ -501,13 +501,13 @@ namespace Lorsara.CalreTec {
 			var root = this;
 			if (root.LShadows)
 			{
-				_lightRenderer.DrawShadows = false;
+				_lightRenderer.DrawShadows = true;
 				light.Accept(_lightRenderer); // Render light
 				light.Accept(_shadowRenderer); // Render shadowmap
 			}
 			else
 			{
-				_lightRenderer.DrawShadows = true;
+				_lightRenderer.DrawShadows = false;
 				light.Accept(_lightRenderer);
 			}
 			light.Accept(_envRenderer);

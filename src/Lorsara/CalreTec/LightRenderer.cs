@@ -20,8 +20,9 @@ namespace Lorsara.CalreTec
 		readonly GLDrawCall _spotDraw;
 
 		/// <summary>
-		/// When false, spot lights that cast shadows are skipped, because the shadow-map renderer
-		/// draws them. Point lights have no shadow map, so they are always drawn here.
+		/// When true, spot lights that cast shadows are skipped, because the shadow-map renderer
+		/// draws them with their shadows. Point lights have no shadow map, so they are always drawn
+		/// here.
 		/// </summary>
 		public bool DrawShadows { get; set; }
 
@@ -56,7 +57,7 @@ namespace Lorsara.CalreTec
 
 		public void Visit(SpotLight light)
 		{
-			if (light.CastsShadows && !DrawShadows) return;
+			if (light.CastsShadows && DrawShadows) return;
 
 			var camera = Context.Camera.Frustum;
 			var frustum = light.Entity.Frustum;

@@ -377,7 +377,7 @@ namespace Uno.UI
 				default:
 					// The aspect ratio is kept from the available height. For example, a 200x100
 					// texture with 50 available height measures 100 wide.
-					FinalSize.X = TexSize.X * availableSize.Y / TexSize.Y;
+					FinalSize.X = TexSize.Y == 0 ? 0 : TexSize.X * availableSize.Y / TexSize.Y;
 					switch( StretchDirection ) {
 					case StretchDirection.UpOnly:
 						FinalSize.X = Math.Max( FinalSize.X, TexSize.X );
@@ -400,7 +400,7 @@ namespace Uno.UI
 				default:
 					// The aspect ratio is kept from the available width. For example, a 200x100
 					// texture with 100 available width measures 50 high.
-					FinalSize.Y = TexSize.Y * availableSize.X / TexSize.X;
+					FinalSize.Y = TexSize.X == 0 ? 0 : TexSize.Y * availableSize.X / TexSize.X;
 					switch( StretchDirection ) {
 					case StretchDirection.UpOnly:
 						FinalSize.Y = Math.Max( FinalSize.Y, TexSize.Y );
@@ -422,7 +422,7 @@ namespace Uno.UI
 
 			// The axis to scale is picked from the two ratios. The other axis takes the available
 			// length, and the scaled one keeps the desired aspect.
-			if ( DesiredSize.Ratio > avsize.Ratio )
+			if ( DesiredSize.Ratio < avsize.Ratio )
 			{
 				FinalSize.X = DesiredSize.X * avsize.Y / DesiredSize.Y;
 				switch( StretchDirection ) {
@@ -547,9 +547,9 @@ namespace Uno.UI
 		void Blit( Texture2D tex )
 		{
 			_blitDrawCall.BlendEnabled = true;
-			_blitDrawCall.BlendSrcRgb = BlendOperand.SrcColor;
-			_blitDrawCall.BlendDstRgb = BlendOperand.OneMinusSrcColor;
-			_blitDrawCall.BlendDstAlpha = BlendOperand.OneMinusSrcColor;
+			_blitDrawCall.BlendSrcRgb = BlendOperand.SrcAlpha;
+			_blitDrawCall.BlendDstRgb = BlendOperand.OneMinusSrcAlpha;
+			_blitDrawCall.BlendDstAlpha = BlendOperand.OneMinusSrcAlpha;
 			_blitDrawCall.DepthTestEnabled = false;
 			_blitDrawCall.LineWidth = 1f;
 			_blitDrawCall.Use();
