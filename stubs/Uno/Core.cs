@@ -1,4 +1,4 @@
-// Stand-in for the engine's core runtime: vector and matrix types, maths, byte buffers, strings,
+// Stand-in for the engine's core runtime: vector and matrix types, maths, byte buffers,
 // random numbers and lists. They do the real work (the project computes with them) and hand on to
 // System.Math and System.Numerics.
 using System;
@@ -6,31 +6,6 @@ using N = System.Numerics;
 
 namespace Uno
 {
-	public struct String
-	{
-		readonly string _value;
-
-		String(string value)
-		{
-			_value = value;
-		}
-
-		public static implicit operator String(string value)
-		{
-			return new String(value);
-		}
-
-		public static implicit operator string(String value)
-		{
-			return value._value;
-		}
-
-		public override string ToString()
-		{
-			return _value;
-		}
-	}
-
 	public struct Float2
 	{
 		public float X, Y;
