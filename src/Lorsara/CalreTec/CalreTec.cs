@@ -227,12 +227,10 @@ namespace Lorsara.CalreTec {
 
 		protected override void OnDraw()
 		{
-			var root = this;
-
 			// Effects run only when the node is enabled and the current pass is not a depth pass.
 			// Otherwise children draw plainly, so depth passes issued through DrawScene do not
 			// re-enter this pipeline.
-			if (root.Enabled && Context.Pass as DepthPass == null)
+			if (Enabled && Context.Pass as DepthPass == null)
 			{
 			}
 			else
@@ -258,11 +256,11 @@ namespace Lorsara.CalreTec {
 			// The scene is drawn twice, once into each G-buffer target. The AO, blur, diffuse and
 			// blitter stages all read both targets.
 			_gBuffer.DiffuseShininess.Begin();
-			root.DrawScene();
+			DrawScene();
 			_gBuffer.DiffuseShininess.End();
 
 			_gBuffer.NormalDepth.Begin();
-			root.DrawScene();
+			DrawScene();
 			_gBuffer.NormalDepth.End();
 			
 			// ssaaFB stays bound for AO, lighting and emissive. Clearing it to the ambient colour
@@ -283,11 +281,11 @@ namespace Lorsara.CalreTec {
 			}
 			// This blend multiplies by the destination colour, so it must run after AO has written
 			// the ambient term and before lights are added.
-			root.MultiplyDiffuse();
-			root.RenderLights();
+			MultiplyDiffuse();
+			RenderLights();
 			// Emissive reuses the diffuse G-buffer framebuffer as scratch. It must stay after
 			// MultiplyDiffuse, which samples that texture.
-			root.RenderEmissive(_gBuffer.DiffuseShininess.Framebuffer);
+			RenderEmissive(_gBuffer.DiffuseShininess.Framebuffer);
 			Context.PopRenderTarget();
 
 
@@ -307,8 +305,8 @@ namespace Lorsara.CalreTec {
 			// 20 units away with offset -5 gives 15. Without a focus entity, the offset alone is
 			// used as the depth.
 			_blitter.FocusDepth =
-				root.Focus != null && root.Focus.Transform != null
-				? Vector.Length(Context.Camera.Transform.AbsolutePosition - root.Focus.Transform.AbsolutePosition) + DOFFocusOffset
+				Focus != null && Focus.Transform != null
+				? Vector.Length(Context.Camera.Transform.AbsolutePosition - Focus.Transform.AbsolutePosition) + DOFFocusOffset
 				: DOFFocusOffset;
 			_blitter.Draw(ssaaFB.ColorBuffer, DOFEnabled);
 			if (DOFEnabled) Context.PopRenderTarget();
@@ -325,19 +323,19 @@ namespace Lorsara.CalreTec {
 				{
 					Context.PushRenderTarget(dst);
 					Context.Clear(Uno.Application.Current.ClearColor);
-					root.DirectionalBlur(src.ColorBuffer, new Float2(1, 0));
+					DirectionalBlur(src.ColorBuffer, new Float2(1, 0));
 					Context.PopRenderTarget();
 					// Swap
 					var fb = src; src = dst; dst = fb;
 
 					Context.PushRenderTarget(dst);
 					Context.Clear(Uno.Application.Current.ClearColor);
-					root.DirectionalBlur(src.ColorBuffer, new Float2(0, 1));
+					DirectionalBlur(src.ColorBuffer, new Float2(0, 1));
 					Context.PopRenderTarget();
 					// Swap
 					fb = src; src = dst; dst = fb;
 				}
-				root.Blit(src.ColorBuffer, false);
+				Blit(src.ColorBuffer, false);
 			}
 
 			// All four pooled buffers are returned every frame, whichever stages ran.
@@ -361,14 +359,12 @@ namespace Lorsara.CalreTec {
 		/// </summary>
 		void RenderEmissive(Framebuffer fb)
 		{
-			var r = this;
-
-			if (!r.GEnabled) return;
+			if (!GEnabled) return;
 
 			Context.PushRenderTarget(fb);
-			r.ClearColor();
+			ClearColor();
 			Context.PushPass(_emissivePass);
-			r.DrawScene();
+			DrawScene();
 			Context.PopPass();
 
 			// Sizes come from fb, which is the current target here. For example, 1280x720 gives
@@ -380,15 +376,15 @@ namespace Lorsara.CalreTec {
 			// Each level is pushed without popping, so every level reads the one before it.
 			Context.PushRenderTarget(halfFB);
 			Context.Clear(new Float4(0));
-			r.BlitBlur(fb.ColorBuffer);
+			BlitBlur(fb.ColorBuffer);
 
 			Context.PushRenderTarget(quarterFB);
 			Context.Clear(new Float4(0));
-			r.BlitBlur(halfFB.ColorBuffer);
+			BlitBlur(halfFB.ColorBuffer);
 
 			Context.PushRenderTarget(eighthFB);
 			Context.Clear(new Float4(0));
-			r.BlitBlur(quarterFB.ColorBuffer);
+			BlitBlur(quarterFB.ColorBuffer);
 
 			// Four pops: three for the downsample levels and one for fb. This restores the
 			// caller's target before blending.
@@ -398,10 +394,10 @@ namespace Lorsara.CalreTec {
 			Context.PopRenderTarget();
 			
 			// Additive blend with weights summing to 1.3. Wider blur levels get more weight.
-			r.BlitBlend(fb.ColorBuffer, 0.1f);
-			r.BlitBlend(halfFB.ColorBuffer, 0.3f);
-			r.BlitBlend(quarterFB.ColorBuffer, 0.4f);
-			r.BlitBlend(eighthFB.ColorBuffer, 0.5f);
+			BlitBlend(fb.ColorBuffer, 0.1f);
+			BlitBlend(halfFB.ColorBuffer, 0.3f);
+			BlitBlend(quarterFB.ColorBuffer, 0.4f);
+			BlitBlend(eighthFB.ColorBuffer, 0.5f);
 
 			FramebufferPool.Release(quarterFB);
 			FramebufferPool.Release(halfFB);
@@ -415,9 +411,7 @@ namespace Lorsara.CalreTec {
 		/// </summary>
 		void RenderLights()
 		{
-			var root = this;
-
-			if (!root.LEnabled) return;
+			if (!LEnabled) return;
 
 			// DrawScene and OnDraw return quietly without a camera, but this method throws.
 			if (Context.Camera == null) throw new Exception("No camera set");
@@ -433,7 +427,7 @@ namespace Lorsara.CalreTec {
 			Context.PushCamera(_cam.Entity);
 			// Visits every Entity under this node, including nested ones, so lights anywhere in
 			// the subtree are drawn.
-			root.TraverseType<Entity>(VisitEntity);
+			TraverseType<Entity>(VisitEntity);
 			Context.PopCamera();
 		}
 
@@ -443,8 +437,6 @@ namespace Lorsara.CalreTec {
 		/// </summary>
 		public CalreTec()
 		{
-			var root = this;
-
 			_ao = new AORenderer();
 			_aoBlur = new BilateralBlur();
 			_emissivePass = new EmissivePass();
@@ -458,23 +450,23 @@ namespace Lorsara.CalreTec {
 
 			_blitter = new ResultBlitter(_gBuffer);
 
-			root.Enabled = true;
-			root.AOEnabled = true;
-			root.AOMultiplier = 5f;
-			root.AOExponent = 2f;
-			root.AORadius = 10;
-			root.AOBias = 0.001f;
-			root.AOEps = 10;
-			root.BBEnabled = true;
-			root.BBNormalEffect = 30;
-			root.BBDepthEffect = 1;
-			root.AOMaxScreenRadius = 0.24f;
-			root.DOFPasses = 5;
-			root.Supersampling = true;
+			Enabled = true;
+			AOEnabled = true;
+			AOMultiplier = 5f;
+			AOExponent = 2f;
+			AORadius = 10;
+			AOBias = 0.001f;
+			AOEps = 10;
+			BBEnabled = true;
+			BBNormalEffect = 30;
+			BBDepthEffect = 1;
+			AOMaxScreenRadius = 0.24f;
+			DOFPasses = 5;
+			Supersampling = true;
 
-			root.DOFFocusRange = 500;
-			root.LEnabled = true;
-			root.LShadows = true;
+			DOFFocusRange = 500;
+			LEnabled = true;
+			LShadows = true;
 
 
 			// The camera entity exists only to carry _cam and a Transform for RenderLights. It is
@@ -485,7 +477,7 @@ namespace Lorsara.CalreTec {
 			camera.Components.Add(_cam);
 
 			// Draw calls need no renderer state, so they can be built last.
-			root.InitDrawCalls();
+			InitDrawCalls();
 		}
 
 		void VisitEntity(Entity entity)
@@ -498,8 +490,7 @@ namespace Lorsara.CalreTec {
 		/// </summary>
 		void VisitLight(Light light)
 		{
-			var root = this;
-			if (root.LShadows)
+			if (LShadows)
 			{
 				_lightRenderer.DrawShadows = true;
 				light.Accept(_lightRenderer); // Render light
