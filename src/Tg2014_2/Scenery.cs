@@ -3,6 +3,7 @@ using Uno.Collections;
 using Uno.Content.Models;
 using Uno.Graphics;
 using Uno.Scenes;
+using Uno.Runtime.Implementation.Internal;
 
 using g = Uno.Graphics;
 
@@ -25,7 +26,7 @@ namespace Tg2014_2
         {
 	        // The model is a fixed byte range of bundle entry 2 (offset 4782511, length 8980), so
 	        // it must be updated whenever that entry is repacked.
-	        file = new Tg2014_2.OBJFile(((Uno.Buffer)Uno.Runtime.Implementation.Internal.BundleRegistry.Get(2)).CreateReadOnlySubBuffer(4782511, 8980));
+	        file = new OBJFile(((Buffer)BundleRegistry.Get(2)).CreateReadOnlySubBuffer(4782511, 8980));
         }
 
 

@@ -30,7 +30,7 @@ namespace Tg2014_2.Tests
 			root.Arrange(new Float2(0), size);
 		}
 
-		// The job: a root stack laid out on the back buffer, drawn, hit-tested and clicked.
+		// A root stack laid out on the back buffer, drawn, hit-tested and clicked.
 		[Fact]
 		public void StackOnTheBackBufferLaysOutDrawsAndRoutesAPointerDown()
 		{

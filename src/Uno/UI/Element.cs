@@ -23,8 +23,7 @@ namespace Uno.UI
 			[Hide]
 			get
 			{
-				var value  = this.GetValue(LocalZoomProperty);
-				return value * ((ParentElement != null) ? 1 : 1);
+				return this.GetValue(LocalZoomProperty);
 			}
 		}
 		

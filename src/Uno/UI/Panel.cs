@@ -3,6 +3,8 @@ using Uno.Designer;
 using Uno.Graphics;
 using Uno.Styling;
 using Uno.Scenes;
+using Uno.Runtime.Implementation.Internal;
+using Uno.Runtime.Implementation.ShaderBackends.OpenGL;
 
 namespace Uno.UI
 {
@@ -524,7 +526,7 @@ namespace Uno.UI
 
 		IndexBuffer _blitIndexBuffer;
 		VertexBuffer _blitVertexBuffer;
-		Uno.Runtime.Implementation.ShaderBackends.OpenGL.GLDrawCall _blitDrawCall;
+		GLDrawCall _blitDrawCall;
 
 		Texture2D IBackgroundProvider.BackgroundTexture { get { return _background; } }
 		bool IBackgroundProvider.BackgroundChanged { get { return _backgroundChanged; } }
@@ -539,9 +541,9 @@ namespace Uno.UI
 		void InitDrawCalls()
 		{
 			// These are two triangles covering the quad spanned by the four vertices below.
-			_blitIndexBuffer = new IndexBuffer( Uno.Runtime.Implementation.Internal.BufferConverters.ToBuffer( new ushort[] { 0, 1, 2, 2, 3, 0 } ), BufferUsage.Immutable );
-			_blitVertexBuffer = new VertexBuffer( Uno.Runtime.Implementation.Internal.BufferConverters.ToBuffer( new Float2[] { new Float2(0, 0), new Float2(1, 0), new Float2(1, 1), new Float2(0, 1) } ), BufferUsage.Immutable );
-			_blitDrawCall = new Uno.Runtime.Implementation.ShaderBackends.OpenGL.GLDrawCall( (Uno.Runtime.Implementation.ShaderBackends.OpenGL.GLProgram)Uno.Runtime.Implementation.Internal.BundleRegistry.Get(35) );
+			_blitIndexBuffer = new IndexBuffer( BufferConverters.ToBuffer( new ushort[] { 0, 1, 2, 2, 3, 0 } ), BufferUsage.Immutable );
+			_blitVertexBuffer = new VertexBuffer( BufferConverters.ToBuffer( new Float2[] { new Float2(0, 0), new Float2(1, 0), new Float2(1, 1), new Float2(0, 1) } ), BufferUsage.Immutable );
+			_blitDrawCall = new GLDrawCall( (GLProgram)BundleRegistry.Get(35) );
 		}
 
 		void Blit( Texture2D tex )
