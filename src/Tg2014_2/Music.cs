@@ -27,7 +27,7 @@ namespace Tg2014_2
 
         void PlayMusic() {
             // Music jumps to the animation's current time so playback stays in step after a seek.
-            c.Positon = anim.CurrentTime;
+            c.Position = anim.CurrentTime;
             c.Play();
         }
 

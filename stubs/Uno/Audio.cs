@@ -30,13 +30,13 @@ namespace Experimental.Audio
 		/// <summary>
 		/// Playback position in seconds.
 		/// </summary>
-		public double Positon { get; set; }
+		public double Position { get; set; }
 
 		public void Play()
 		{
 			if (IsPlaying) return;
 			IsPlaying = true;
-			System.Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "music playing from {0:F2} s", Positon));
+			System.Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "music playing from {0:F2} s", Position));
 		}
 
 		public void Pause()
